@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker type used to pick out the button component.
+/// </summary>
+class GimmeAHandButton : CharacterButtonBase
+{
+}
