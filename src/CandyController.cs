@@ -2,6 +2,7 @@ using Greensock;
 using Assets.Scripts.Model;
 using UnityEngine;
 using Assets.Scripts.Managers;
+using Assets.Scripts.View;
 
 /// <summary>
 /// Collectible that fades out when touched by a Character and restores its look and consumed state

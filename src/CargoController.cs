@@ -6,7 +6,7 @@ using System.Linq;
 /// Crate pushed sideways by moving platforms' force, and blocked when it reaches the edge of a
 /// DisableForce trigger zone.
 /// </summary>
-public class CargoController : TrackableBehaviour
+public class CargoController : TrackableBehaviour, IInteract
 {
     public string            FallSound;
     protected PoolableReference<AudioObject>  fallAO;
@@ -154,4 +154,29 @@ public class CargoController : TrackableBehaviour
         }
     }
 
+    public InteractionClasses Class
+    {
+        get { return InteractionClasses.Crate; }
+    }
+
+    /// <summary>
+    /// Takes the crate into the swallower at the position given; it is hidden afterwards.
+    /// </summary>
+    public bool Interact(object parameter)
+    {
+        if (parameter is Vector3)
+            transform.position = (Vector3)parameter;
+        gameObject.SetActive(false);
+        return true;
+    }
+
+    public Transform GetInteractionTransform(Vector3 from)
+    {
+        return transform;
+    }
+
+    public float GetInteractionDirection(Vector3 from)
+    {
+        return float.NaN;
+    }
 }

@@ -3,14 +3,11 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Assets.Scripts.Utils.Processor;
 using Greensock;
 using Greensock.Core;
 using Greensock.Easing;
-using Greensock.PluginScripts;
 using UnityEngine;
 using Assets.Scripts.Core;
-using Assets.Scripts.Utils.Processor.Cleanup;
 
 [ExecuteInEditMode]
 public class CargoElevatorController : TrackableBehaviour, ICommand {

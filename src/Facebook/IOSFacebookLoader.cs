@@ -1,7 +1,6 @@
 namespace Facebook
 {
     using UnityEngine;
-    using Facebook.MiniJSON;
 
     // This class returns the IOS Wrapper component.
     public class IOSFacebookLoader : global::FB.CompiledFacebookLoader {

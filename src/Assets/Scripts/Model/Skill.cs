@@ -1,0 +1,14 @@
+namespace Assets.Scripts.Model
+{
+	public enum Skill
+	{
+		ClimbIni,
+		ClimbMo,
+		ClimbIniMo,
+		Swallow,
+		GimmeAHand,
+		KickFatMo,
+		Spit,
+		Ungroup
+	}
+}

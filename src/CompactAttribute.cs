@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Inspector hint: the vector field is drawn on one line.
+/// </summary>
+public class CompactAttribute : PropertyAttribute
+{
+}

@@ -1,0 +1,13 @@
+// Stand-in for the Unity engine's RequireComponent: GameObject.AddComponent adds the named component first when missing.
+using System;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+	public sealed class RequireComponent : Attribute
+	{
+		public Type m_Type0;
+
+		public RequireComponent(Type requiredComponent) => m_Type0 = requiredComponent;
+	}
+}
