@@ -1,0 +1,36 @@
+using System;
+using System.Globalization;
+using UnityEngine;
+
+/// <summary>
+/// Builds one level, then reads taps from standard input, one "x y" screen point a line: each
+/// is pressed and released, a second of frames runs at 60 a second, and every active
+/// character's name, position and state is printed.
+/// </summary>
+public static class Program
+{
+	public static void Main()
+	{
+		var scene = LevelScene.Build();
+		Engine.Frame();
+
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			var parts = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			if (parts.Length < 2)
+				continue;
+			Input.mousePosition = new Vector3(
+				float.Parse(parts[0], CultureInfo.InvariantCulture),
+				float.Parse(parts[1], CultureInfo.InvariantCulture));
+			Input.SetMouseButton(0, true);
+			Engine.Frame();
+			Input.SetMouseButton(0, false);
+			Engine.Frames(60);
+
+			Console.WriteLine("tap " + line.Trim());
+			foreach (var character in scene.CharactersController.ActiveCharacters)
+				Console.WriteLine("  {0} at {1}: {2}", character.name, character.Position, character.CurrentStateType.Name);
+		}
+	}
+}
