@@ -15,6 +15,7 @@ public static class TestScene
 		SetStatic(typeof(Managers), "managers", null);
 		SetStatic(typeof(Managers), "isInitialized", false);
 		SetStatic(typeof(PanLocManager), "_instance", null);
+		((System.Collections.IList)typeof(Greensock.TweenNano).GetField("active", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
 	}
 
 	/// <summary>

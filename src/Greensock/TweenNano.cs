@@ -71,8 +71,9 @@ namespace Greensock
 		/// <summary>
 		/// Tweens each of vars' properties (see TweenPackage.ParseObject) from its value when the
 		/// delay is over to the value given. The members are looked up at once and an unknown one
-		/// throws; startAt's values are set at once. A tween with no duration and no delay renders its end values and completes here,
-		/// unless immediateRender is false.
+		/// throws; startAt's values are set at once. A tween with no duration and no delay renders
+		/// its end values and completes here, unless immediateRender is false; immediateRender true
+		/// renders the start at once.
 		/// </summary>
 		public TweenNano(object target, double duration, object vars)
 		{
@@ -86,6 +87,7 @@ namespace Greensock
 			foreach (var pair in this.vars.properties)
 			{
 				var pt = new TweenProperty { t = target, p = FindMember(target, pair.Key), c = pair.Value, _prev = last };
+				// f marks a member set through an accessor, as GreenSock's marks a setter function.
 				pt.f = pt.p is PropertyInfo;
 				pt.policy = Array.Find(policies, policy => policy.Type == MemberType(pt.p));
 				if (last == null)
