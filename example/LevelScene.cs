@@ -136,23 +136,26 @@ public class LevelScene
 	}
 
 	/// <summary>
-	/// A character standing on the ground at x, inactive: its collider, body, sprite and clips,
-	/// and the children "Botoes" (its buttons, hidden), "Particulas" ("Agrupamento") and "Balao".
+	/// A character standing on the ground at x, inactive, its position at its collider's centre: its
+	/// body, sprite and clips, and the children "Botoes" (its buttons, hidden, side by side 40
+	/// above its head), "Particulas" ("Agrupamento") and "Balao".
 	/// </summary>
 	public static T Hero<T>(string name, float x, Vector2 size, params string[] buttons) where T : Character
 	{
-		var obj = Box(name, null, new Vector3(size.x, size.y, 10), new Vector3(0, size.y / 2, 0));
+		var obj = Box(name, null, new Vector3(size.x, size.y, 10), Vector3.zero);
 		obj.SetActive(false);
-		obj.transform.position = new Vector3(x, GroundY, 0);
+		obj.transform.position = new Vector3(x, GroundY + size.y / 2, 0);
 		obj.AddComponent<Rigidbody>();
 		obj.AddComponent<tk2dSprite>().SetSprite(name);
 		obj.AddComponent<tk2dSpriteAnimator>().Library = Clips();
 		var container = new GameObject("Botoes").transform;
 		container.parent = obj.transform;
-		container.localPosition = new Vector3(0, size.y + 40, -10);
-		foreach (var button in buttons)
+		container.localPosition = new Vector3(0, size.y / 2 + 40, -10);
+		for (var i = 0; i < buttons.Length; i++)
 		{
+			var button = buttons[i];
 			var buttonObj = Box(button, container, new Vector3(40, 40, 1), Vector3.zero);
+			buttonObj.transform.localPosition = new Vector3(i * 50, 0, 0);
 			buttonObj.collider.isTrigger = true;
 			buttonObj.SetActive(false);
 			buttonObj.AddComponent<tk2dSprite>().SetSprite(button);

@@ -186,11 +186,11 @@ public class BezierPathManager : MonoBehaviour
     {
         // Maps position to a fractional index: with 10 waypoints, 0.5 gives 5.0.
         position = waypoints.Length * position;
-        if (position + 1.0f > waypoints.Length)
+        if (position + 1.0f >= waypoints.Length)
         {
             return waypoints[waypoints.Length - 1];
         }
-        return Vector3.Lerp(waypoints[Mathf.FloorToInt(position)], waypoints[Mathf.FloorToInt(position) + 1], Time.time);
+        return Vector3.Lerp(waypoints[Mathf.FloorToInt(position)], waypoints[Mathf.FloorToInt(position) + 1], position - Mathf.FloorToInt(position));
     }
 
     public List<Vector3> SmoothCurve(List<Vector3> pathToCurve, int interpolations)

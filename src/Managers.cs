@@ -52,6 +52,7 @@ public sealed class Managers : MonoBehaviour
 	    RegisterManager<LevelManager>();
 	    RegisterManager<CheckpointManager>();
 	    RegisterManager<SaveManager>();
+	    RegisterManager<FacebookManager>();
 
 	    foreach(var mgr in managers)
 	    {

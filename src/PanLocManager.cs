@@ -35,12 +35,11 @@ public class PanLocManager : MonoBehaviour
             //  If given one is not same as current one then start the loading operation
             if (!_currentLanguage.Equals(value))
             {
-                // _currentLanguage is left as it was here, so setting the previous language again
-                // afterwards is ignored and nothing reloads.
                 if (String.IsNullOrEmpty(value))
                 {
                     //  Clear the dictionary and don't try to load anything. 
                     _localizationDictionary.Clear();
+                    _currentLanguage = String.Empty;
                     PlayerPrefs.DeleteKey("Language");
                     return;
                 }

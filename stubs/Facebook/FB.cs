@@ -15,11 +15,6 @@ public static class FB
 	public const string NotReachable = "No Facebook is reachable here";
 
 	/// <summary>
-	/// Whether Init was called.
-	/// </summary>
-	public static bool IsInitialized { get; private set; }
-
-	/// <summary>
 	/// Always false: login never succeeds here.
 	/// </summary>
 	public static bool IsLoggedIn { get; private set; }
@@ -40,11 +35,10 @@ public static class FB
 	public static FBFeedRequest LastFeed { get; private set; }
 
 	/// <summary>
-	/// Initialises and calls <paramref name="onInitComplete"/> at once.
+	/// Calls <paramref name="onInitComplete"/> at once.
 	/// </summary>
 	public static void Init(Action onInitComplete, Action<bool> onHideUnity = null)
 	{
-		IsInitialized = true;
 		if (onInitComplete != null)
 		{
 			onInitComplete();
@@ -95,7 +89,6 @@ public static class FB
 	{
 		LastFeed = new FBFeedRequest
 		{
-			ToId = toId,
 			Link = link,
 			LinkName = linkName,
 			LinkCaption = linkCaption,
@@ -110,7 +103,6 @@ public static class FB
 	/// </summary>
 	public static void Reset()
 	{
-		IsInitialized = false;
 		IsLoggedIn = false;
 		UserId = string.Empty;
 		FacebookImpl = null;

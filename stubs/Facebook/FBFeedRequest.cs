@@ -4,7 +4,6 @@
 /// </summary>
 public class FBFeedRequest
 {
-	public string ToId { get; set; }
 	public string Link { get; set; }
 	public string LinkName { get; set; }
 	public string LinkCaption { get; set; }

@@ -20,13 +20,5 @@ namespace SmoothMoves
 		{
 			CurrentAnimation = animationName;
 		}
-
-		/// <summary>
-		/// Whether the animation with this name is playing.
-		/// </summary>
-		public bool IsPlaying(string animationName)
-		{
-			return CurrentAnimation != null && CurrentAnimation == animationName;
-		}
 	}
 }
