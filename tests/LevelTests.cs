@@ -104,6 +104,32 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void FatMoSpitsWhatItSwallowedAndIsKickedBackToRest()
+	{
+		var level = Level();
+		var fatMo = LevelScene.Hero<FatMo>("FatMo", 800, new Vector2(100, 110), "KickButton", "SpitButton");
+		fatMo.gameObject.SetActive(true);
+		level.CharactersController.Characters = level.CharactersController.Characters.Concat(new Character[] { fatMo }).ToArray();
+		fatMo.SwallowedChar = level.Mini;
+		level.Mini.gameObject.SetActive(false);
+		Tap(800, 155);
+		Tap(850, 250); // its own SpitButton
+		Engine.Frames(60);
+		Assert.Null(fatMo.SwallowedChar);
+		Assert.True(level.Mini.IsActive);
+		Assert.Equal(900, level.Mini.X);
+
+		fatMo.LaunchDistance = 100;
+		Tap(400, 145);
+		Tap(800, 250); // FatMo's KickButton: Ini kicks it at the "Hit" frame
+		Assert.Equal(typeof(CharacterStandingToGroup), fatMo.CurrentStateType);
+		Engine.Frames(240);
+		Assert.Equal(0, fatMo.LaunchDistance);
+		Assert.Equal(typeof(CharacterStandingStill), level.Ini.CurrentStateType);
+		Assert.Equal(typeof(CharacterStandingStill), fatMo.CurrentStateType);
+	}
+
+	[Fact]
 	public void IniJumpsOntoThePlatformFromMinisHand()
 	{
 		var level = Level();
