@@ -70,6 +70,8 @@ public class BalloonController : MonoBehaviour, ILocalize {
 	}
 
 	public void HideBalloon(bool executeCommand = true) {
+		// A pending timeout would otherwise hide it again and rerun the command.
+		UpdateBalloonTimeout(0f);
 		balloon.localPosition = Vector3.zero;
 		balloon.gameObject.SetActive(false);
 		collider.enabled = false;

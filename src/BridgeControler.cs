@@ -109,6 +109,10 @@ public class BridgeControler : TrackableBehaviour, Assets.Scripts.Core.ICommand
             maxPosition = distance - contactPointX;
         }
 
+        // Assigned before any tween completes, so GoToNext called mid-motion toggles relative to
+        // the destination, not the visible pose.
+        currentState = stop;
+
         Greensock.Easing.Ease ease = easeOut;
         // Retargeting mid-tween kills the running tweens so the new ones start from the current
         // sizes and positions.
@@ -167,10 +171,6 @@ public class BridgeControler : TrackableBehaviour, Assets.Scripts.Core.ICommand
                 ease
             }
         );
-
-        // Assigned before any tween completes, so GoToNext called mid-motion toggles relative to
-        // the destination, not the visible pose.
-        currentState = stop;
     }
 
     protected void GoToNext(bool instant = false)

@@ -150,6 +150,10 @@ public class CargoElevatorController : TrackableBehaviour, ICommand {
 
 		Vector3 newPosition = stopTransform.localPosition;
 
+		// The index is updated at once rather than on tween completion, so a command arriving
+		// mid-travel cycles on from the stop already being approached.
+		currentStopIndex = stop;
+
 		Ease ease = easeOut;
 		// Retargeting mid-travel plays the impact sound, kills the running tweens and switches to
 		// the in-out bounce, so the platform starts from its current position without jumping.
@@ -191,9 +195,6 @@ public class CargoElevatorController : TrackableBehaviour, ICommand {
 				}
 			});
 		}
-		// The index is updated at once rather than on tween completion, so a command arriving
-		// mid-travel cycles on from the stop already being approached.
-		currentStopIndex = stop;
 	}
 
 	public void Execute(object state) {

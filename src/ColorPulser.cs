@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// While active, pulses the sprite colour's alpha around its starting alpha; inactive, it rests
-/// at that alpha.
+/// While active, pulses the sprite colour's alpha around its starting alpha; made inactive, it
+/// rests once at that alpha and then leaves the colour alone (a fade may take it).
 /// </summary>
 public class ColorPulser : MonoBehaviour
 {
@@ -13,6 +13,7 @@ public class ColorPulser : MonoBehaviour
 	private tk2dBaseSprite sprite;
 	private float initialAlpha;
 	private float time;
+	private bool pulsing;
 
 	void Awake()
 	{
@@ -24,11 +25,14 @@ public class ColorPulser : MonoBehaviour
 	{
 		if (!IsActive)
 		{
+			if (pulsing)
+				SetAlpha(initialAlpha);
+			pulsing = false;
 			time = 0;
-			SetAlpha(initialAlpha);
 			return;
 		}
 
+		pulsing = true;
 		time += Time.deltaTime;
 		SetAlpha(initialAlpha * (1 + Amplitude * Mathf.Sin(time * Frequency * 2 * Mathf.PI)));
 	}

@@ -12,14 +12,6 @@ public class AudioObject : MonoBehaviour
 	public string audioID { get; set; }
 
 	/// <summary>
-	/// Whether it is still in <see cref="AudioController.Playing"/>.
-	/// </summary>
-	public bool IsPlaying()
-	{
-		return AudioController.Playing.Contains(this);
-	}
-
-	/// <summary>
 	/// Stops it: removes it from <see cref="AudioController.Playing"/>.
 	/// </summary>
 	public void Stop()

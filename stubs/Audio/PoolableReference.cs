@@ -6,15 +6,6 @@ public class PoolableReference<T> where T : class
 {
 	private T reference;
 
-	public PoolableReference()
-	{
-	}
-
-	public PoolableReference(T reference)
-	{
-		this.reference = reference;
-	}
-
 	/// <summary>
 	/// The object held, or null (also when it is a destroyed engine object).
 	/// </summary>
