@@ -9,19 +9,11 @@ namespace Greensock.Easing
 	/// 0, 0) first reaches 1 at 0.85, rebounds to 0.974 and settles at 1. Ratios outside 0 to 1
 	/// count as 0 or 1.
 	/// </summary>
-	public class CustomBounceOut : Ease
+	public class CustomBounceOut : CustomBounceIn
 	{
-		protected readonly double t1, t2, t3, h1, h2, h3;
-
 		public CustomBounceOut(double t1, double t2, double t3, double h1, double h2, double h3)
-			: base(null, null, 0, 0)
+			: base(t1, t2, t3, h1, h2, h3)
 		{
-			this.t1 = t1;
-			this.t2 = t2;
-			this.t3 = t3;
-			this.h1 = h1;
-			this.h2 = h2;
-			this.h3 = h3;
 		}
 
 		public override double getRatio(double p)
@@ -35,13 +27,13 @@ namespace Greensock.Easing
 			}
 			if (p < t2)
 			{
-				return 1 - CustomBounceIn.Hop(p, t1, t2, h1);
+				return 1 - Hop(p, t1, t2, h1);
 			}
 			if (p < t3)
 			{
-				return 1 - CustomBounceIn.Hop(p, t2, t3, h2);
+				return 1 - Hop(p, t2, t3, h2);
 			}
-			return 1 - CustomBounceIn.Hop(p, t3, 1, h3);
+			return 1 - Hop(p, t3, 1, h3);
 		}
 	}
 }
