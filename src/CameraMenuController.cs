@@ -498,11 +498,12 @@ public class CameraMenuController : MiniIniMoBehaviour {
 		boundaries = bound;
 		var camBoundaries = GetCamBoundaries();
 		
-		// Offset from the camera centre to its lower edge, so dest places the view's bottom-left
-		// at the region's bottom-left.
+		// Offsets from the camera centre to its left and lower edges, so dest places the view's
+		// bottom-left at the region's bottom-left.
+		var deltaX = camBoundaries.xMin - transform.position.x;
 		var deltaY = camBoundaries.yMin - transform.position.y;
 		
-		var dest = new Vector3(boundaries.xMin, boundaries.yMin - deltaY, transform.position.z);
+		var dest = new Vector3(boundaries.xMin - deltaX, boundaries.yMin - deltaY, transform.position.z);
 		
 		if(shouldCenter) {
 			// Slack between region and view size; half of it centres the view.

@@ -70,9 +70,8 @@ public class CaptureMiniIniMoEffect : MovieEffectBehaviour
         var speed = this.TrapMinDropSpeed;
         var newSpeed = speed;
 
-        // Adds to the stored value instead of setting it, and it holds dropObjects' height
-        // although Reset applies it to the trap.
-        this.trackStartPos += this.dropObjects.localPosition.y;
+        // The trap's start height, which Reset puts back.
+        this.trackStartPos = this.trap.localPosition.y;
 
         // Ends when dropObjects reaches its height, so it depends on DropObjects running at the
         // same time to finish.

@@ -84,6 +84,7 @@ public class MovieController : MiniIniMoBehaviour
         // Captured on every play, so GoBack returns to wherever the container stood when this call
         // was made.
         this.originalPosition = this.movieContainer.localPosition.x;
+        this.isStopping = false;
 
         // Wait before play first scene
         StartCoroutine(this.PlayScenes(callback));
@@ -151,8 +152,8 @@ public class MovieController : MiniIniMoBehaviour
         }
         this.movieContainer.localPosition = new Vector3(this.originalPosition, 0, 0);
 
-        // PlayScenes checks this flag after every frame it forwards, ends early and runs its own
-        // callback, so a stop can notify two callbacks.
+        // PlayScenes checks this flag (cleared by PlayMovie) after every frame it forwards, ends
+        // early and runs its own callback, so a stop can notify two callbacks.
         this.isStopping = true;
 
         // Wait a delay time

@@ -27,7 +27,7 @@ public class tk2dBaseSprite : MonoBehaviour
 	/// <summary>
 	/// Index of the current sprite in <see cref="Sprites"/>.
 	/// </summary>
-	public int spriteId { get; set; }
+	private int spriteId;
 
 	/// <summary>
 	/// The current sprite's definition; a blank one (empty name) when the id is not in the list.
@@ -35,15 +35,6 @@ public class tk2dBaseSprite : MonoBehaviour
 	public tk2dSpriteDefinition CurrentSprite
 	{
 		get { return spriteId >= 0 && spriteId < Sprites.Count ? Sprites[spriteId] : blank; }
-	}
-
-	/// <summary>
-	/// Adds a sprite named <paramref name="name"/> to the collection and answers its id.
-	/// </summary>
-	public int AddSprite(string name)
-	{
-		Sprites.Add(new tk2dSpriteDefinition(name));
-		return Sprites.Count - 1;
 	}
 
 	/// <summary>
@@ -67,7 +58,11 @@ public class tk2dBaseSprite : MonoBehaviour
 	/// </summary>
 	public void SetSprite(string spriteName)
 	{
-		int id = GetSpriteIdByName(spriteName);
-		spriteId = id >= 0 ? id : AddSprite(spriteName);
+		spriteId = GetSpriteIdByName(spriteName);
+		if (spriteId < 0)
+		{
+			Sprites.Add(new tk2dSpriteDefinition(spriteName));
+			spriteId = Sprites.Count - 1;
+		}
 	}
 }
