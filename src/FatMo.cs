@@ -77,7 +77,7 @@ class FatMo : Character
 			public override void ActivateSkillButton(Skill skill)
 			{
 						// The kick button is always shown, but it is disabled while LaunchDistance
-						// is nonzero.
+						// is 0.
 						if (skill == Skill.KickFatMo)
 						{
 									var active = LaunchDistance == 0;

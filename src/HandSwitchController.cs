@@ -3,13 +3,12 @@ using Assets.Scripts.Core;
 using UnityEngine;
 
 /// <summary>
-/// A hand switch that Mini turns standing at its position, facing Direction; turning it runs the
-/// first ICommand on TargetCommand.
+/// A hand switch that Mini turns standing at one of its children, the one nearest to her, facing
+/// the switch; turning it runs the first ICommand on TargetCommand.
 /// </summary>
 public class HandSwitchController : MonoBehaviour, IInteract
 {
 			public Transform TargetCommand;
-			public float Direction = 1;
 
 			public InteractionClasses Class
 			{
@@ -29,11 +28,11 @@ public class HandSwitchController : MonoBehaviour, IInteract
 
 			public Transform GetInteractionTransform(Vector3 from)
 			{
-						return transform;
+						return transform.Cast<Transform>().OrderBy(t => Mathf.Abs(t.position.x - from.x)).First();
 			}
 
 			public float GetInteractionDirection(Vector3 from)
 			{
-						return Direction;
+						return Mathf.Sign(transform.position.x - GetInteractionTransform(from).position.x);
 			}
 }

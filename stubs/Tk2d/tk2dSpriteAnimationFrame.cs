@@ -8,17 +8,4 @@ public class tk2dSpriteAnimationFrame
 	/// Event text; non-empty raises the animator's event on reaching this frame.
 	/// </summary>
 	public string eventInfo = string.Empty;
-
-	/// <summary>
-	/// Raises the animator's event on reaching this frame even with no event text.
-	/// </summary>
-	public bool triggerEvent;
-
-	/// <summary>
-	/// Whether reaching this frame raises the animator's event.
-	/// </summary>
-	public bool HasEvent
-	{
-		get { return triggerEvent || !string.IsNullOrEmpty(eventInfo); }
-	}
 }

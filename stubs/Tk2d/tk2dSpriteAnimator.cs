@@ -34,61 +34,17 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	public tk2dSpriteAnimationClip CurrentClip { get; private set; }
 
 	/// <summary>
-	/// Index of the frame shown, -1 before the first Update of a clip.
-	/// </summary>
-	public int CurrentFrame { get; private set; }
-
-	/// <summary>
 	/// Whether a clip is playing.
 	/// </summary>
 	public bool Playing { get; private set; }
 
 	/// <summary>
-	/// Same as <see cref="Playing"/>.
-	/// </summary>
-	public bool IsPlaying()
-	{
-		return Playing;
-	}
-
-	/// <summary>
-	/// Whether the clip with this name is playing.
-	/// </summary>
-	public bool IsPlaying(string name)
-	{
-		return Playing && CurrentClip != null && CurrentClip.name == name;
-	}
-
-	/// <summary>
-	/// Whether this clip is playing.
-	/// </summary>
-	public bool IsPlaying(tk2dSpriteAnimationClip clip)
-	{
-		return Playing && CurrentClip == clip;
-	}
-
-	/// <summary>
-	/// The library clip with this name, or null.
-	/// </summary>
-	public tk2dSpriteAnimationClip GetClipByName(string name)
-	{
-		return Library.Find(c => c != null && c.name == name);
-	}
-
-	/// <summary>
-	/// Plays the library clip with this name; an unknown name does nothing.
+	/// Plays the library clip with this name from its first frame; an unknown name does nothing.
 	/// </summary>
 	public void Play(string name)
 	{
-		Play(GetClipByName(name));
-	}
-
-	/// <summary>
-	/// Plays the clip from its first frame, unless it is already playing (then it goes on).
-	/// </summary>
-	public void Play(tk2dSpriteAnimationClip clip)
-	{
-		if (clip == null || (Playing && CurrentClip == clip))
+		tk2dSpriteAnimationClip clip = Library.Find(c => c.name == name);
+		if (clip == null)
 		{
 			return;
 		}
@@ -96,16 +52,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		Playing = true;
 		clipTime = 0f;
 		shownFrames = 0;
-		CurrentFrame = -1;
 		playCount++;
-	}
-
-	/// <summary>
-	/// Stops where it is, raising nothing.
-	/// </summary>
-	public void Stop()
-	{
-		Playing = false;
 	}
 
 	private void Update()
@@ -116,11 +63,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		}
 		tk2dSpriteAnimationClip clip = CurrentClip;
 		int count = clip.frames.Length;
-		if (count == 0)
-		{
-			Playing = false;
-			return;
-		}
 		int play = playCount;
 		clipTime += Time.deltaTime * clip.fps;
 		// Frames reached so far: the first at time 0, then one per 1/fps seconds.
@@ -133,10 +75,14 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		{
 			int index = shownFrames % count;
 			shownFrames++;
-			ReachFrame(clip, index);
-			if (play != playCount || !Playing)
+			if (!string.IsNullOrEmpty(clip.frames[index].eventInfo) && AnimationEventTriggered != null)
 			{
-				return;
+				AnimationEventTriggered(this, clip, index);
+				// A handler that plays another clip ends this one's frames.
+				if (play != playCount)
+				{
+					return;
+				}
 			}
 		}
 		if (!clip.looping && clipTime >= count)
@@ -146,15 +92,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 			{
 				AnimationCompleted(this, clip);
 			}
-		}
-	}
-
-	private void ReachFrame(tk2dSpriteAnimationClip clip, int index)
-	{
-		CurrentFrame = index;
-		if (clip.frames[index].HasEvent && AnimationEventTriggered != null)
-		{
-			AnimationEventTriggered(this, clip, index);
 		}
 	}
 }

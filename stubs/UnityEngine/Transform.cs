@@ -98,10 +98,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount => children.Count;
-
-		public Transform GetChild(int index) => children[index];
-
 		/// <summary>Finds a child by name or by path "a/b", including inactive ones.</summary>
 		public Transform Find(string name)
 		{

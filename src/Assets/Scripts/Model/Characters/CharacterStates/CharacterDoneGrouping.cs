@@ -3,16 +3,13 @@ using Assets.Scripts.Core.StateMachine;
 namespace Assets.Scripts.Model.Characters.CharacterStates
 {
 	/// <summary>
-	/// The state in which an action between characters ends: the character stands still and can
-	/// be left.
+	/// The state in which an action between characters ends: the character stands still, holding
+	/// nothing, so that a tween can still carry it, and can be left.
 	/// </summary>
 	public class CharacterDoneGrouping : IState, ICharacterState
 	{
-		private ICharacterState standing;
-
 		public CharacterDoneGrouping(Character c)
 		{
-			standing = new CharacterStandingStill(c, false);
 		}
 
 		public bool IsInterruptable
@@ -22,17 +19,14 @@ namespace Assets.Scripts.Model.Characters.CharacterStates
 
 		public void Update()
 		{
-			standing.Update();
 		}
 
 		public void Begin()
 		{
-			standing.Begin();
 		}
 
 		public void End()
 		{
-			standing.End();
 		}
 	}
 }

@@ -59,6 +59,8 @@ namespace Assets.Scripts.Model.Characters.CharacterStates
 
 		public void Begin ()
 		{
+			// Leavable until the climb starts, so that a skipped climb can hand over to NextState.
+			IsInterruptable = true;
 			var charPos = character.Position;
 			charPos.y += character.Offset.y;
 			// If the character is more than 20 units from the ladder in x, it skips the climb.
