@@ -14,14 +14,11 @@ using UnityEngine;
 /// </summary>
 public class LevelScene
 {
-	public Managers Managers;
 	public CharactersController CharactersController;
 	public SectionsController SectionsController;
 	public CameraController CameraController;
 	public InputController InputController;
 	public SkillManager SkillManager;
-	public Camera MainCamera;
-	public Camera HudCamera;
 	public GameMenuController GameMenu;
 	public Transform Ground;
 	public Mini Mini;
@@ -40,12 +37,11 @@ public class LevelScene
 	public static LevelScene Build()
 	{
 		var scene = new LevelScene();
-		scene.Managers = new GameObject("Managers").AddComponent<Managers>();
+		new GameObject("Managers").AddComponent<Managers>();
 
 		var hud = Inactive("tk2dCameraHUD", null);
-		scene.HudCamera = hud.AddComponent<Camera>();
+		hud.AddComponent<Camera>().orthographicSize = 384;
 		hud.AddComponent<tk2dCamera>();
-		scene.HudCamera.orthographicSize = 384;
 		hud.transform.position = new Vector3(512, 384, -100);
 		var menu = Inactive("MenuPausa", hud.transform);
 		Inactive("Painel", menu.transform).SetActive(true);
@@ -59,8 +55,7 @@ public class LevelScene
 		var main = new GameObject("CameraPersonagens");
 		main.tag = "MainCamera";
 		main.transform.position = new Vector3(512, 384, -100);
-		scene.MainCamera = main.AddComponent<Camera>();
-		scene.MainCamera.orthographicSize = 384;
+		main.AddComponent<Camera>().orthographicSize = 384;
 		main.AddComponent<tk2dCamera>();
 
 		scene.Ground = Box("Chao", null, new Vector3(2048, 40, 40), new Vector3(0, -20, 0)).transform;

@@ -226,8 +226,6 @@ public abstract class Character : MonoBehaviour
 						set
 						{
 									direction = value < 0 ? -1 : 1;
-									if (sprite == null)
-												return;
 									var scale = sprite.scale;
 									scale.x = Mathf.Abs(scale.x) * direction;
 									sprite.scale = scale;
@@ -300,8 +298,6 @@ public abstract class Character : MonoBehaviour
 				Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip> onComplete = null,
 				Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip, int> onTrigger = null)
 			{
-						if (animator == null)
-									return;
 						if (animator.CurrentClip == null || animator.CurrentClip.name != name || !animator.Playing)
 									animator.Play(name);
 						animator.AnimationCompleted = onComplete;

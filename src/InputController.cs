@@ -24,7 +24,7 @@ public class InputController : MonoBehaviour
 
 			void Awake()
 			{
-						LastClick = new ClickInfo(Vector3.zero, Vector3.zero, false);
+						LastClick = new ClickInfo(false);
 			}
 
 			void Update()
@@ -69,7 +69,7 @@ public class InputController : MonoBehaviour
 						if (up)
 						{
 									pressed = false;
-									LastClick = new ClickInfo(pressPosition, position, dragging);
+									LastClick = new ClickInfo(dragging);
 									if (!dragging)
 												Tap(position);
 						}

@@ -25,7 +25,6 @@ namespace Greensock
 		public static Func<double, double, double, double, double> defaultEase =
 			(t, b, c, d) => -c * (t /= d) * (t - 2) + b;
 
-		public object target;
 		public double duration;
 		public TweenPackage vars;
 
@@ -77,7 +76,6 @@ namespace Greensock
 		/// </summary>
 		public TweenNano(object target, double duration, object vars)
 		{
-			this.target = target;
 			this.duration = duration;
 			this.vars = TweenPackage.ParseObject(vars);
 			ease = this.vars.ease ?? new Ease(defaultEase, null, 0, 0);
@@ -87,8 +85,6 @@ namespace Greensock
 			foreach (var pair in this.vars.properties)
 			{
 				var pt = new TweenProperty { t = target, p = FindMember(target, pair.Key), c = pair.Value, _prev = last };
-				// f marks a member set through an accessor, as GreenSock's marks a setter function.
-				pt.f = pt.p is PropertyInfo;
 				pt.policy = Array.Find(policies, policy => policy.Type == MemberType(pt.p));
 				if (last == null)
 				{

@@ -22,7 +22,10 @@ public static class AudioController
 	/// <summary>
 	/// Id of the music last started by <see cref="PlayMusic"/>, or null.
 	/// </summary>
-	public static string CurrentMusic { get; private set; }
+	public static string CurrentMusic
+	{
+		get { return ReferenceEquals(music, null) ? null : music.audioID; }
+	}
 
 	/// <summary>
 	/// Global volume, 1 until set.
@@ -66,7 +69,6 @@ public static class AudioController
 		{
 			music.Stop();
 		}
-		CurrentMusic = musicName;
 		music = Play(musicName);
 		return music;
 	}
@@ -104,7 +106,6 @@ public static class AudioController
 		Playing.Clear();
 		Played.Clear();
 		categoryVolumes.Clear();
-		CurrentMusic = null;
 		music = null;
 		GlobalVolume = 1f;
 	}

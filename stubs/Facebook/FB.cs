@@ -17,12 +17,18 @@ public static class FB
 	/// <summary>
 	/// Always false: login never succeeds here.
 	/// </summary>
-	public static bool IsLoggedIn { get; private set; }
+	public static bool IsLoggedIn
+	{
+		get { return false; }
+	}
 
 	/// <summary>
-	/// Id of the user logged in; empty.
+	/// Id of the user logged in; always empty, as no one logs in here.
 	/// </summary>
-	public static string UserId { get; private set; } = string.Empty;
+	public static string UserId
+	{
+		get { return string.Empty; }
+	}
 
 	/// <summary>
 	/// Platform component handed over by a <see cref="CompiledFacebookLoader"/> when it starts.
@@ -54,12 +60,10 @@ public static class FB
 	}
 
 	/// <summary>
-	/// Logs out.
+	/// Logs out; no one is logged in here, so it does nothing.
 	/// </summary>
 	public static void Logout()
 	{
-		IsLoggedIn = false;
-		UserId = string.Empty;
 	}
 
 	/// <summary>
@@ -103,8 +107,6 @@ public static class FB
 	/// </summary>
 	public static void Reset()
 	{
-		IsLoggedIn = false;
-		UserId = string.Empty;
 		FacebookImpl = null;
 		LastFeed = null;
 	}

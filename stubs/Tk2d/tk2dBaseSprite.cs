@@ -61,7 +61,7 @@ public class tk2dBaseSprite : MonoBehaviour
 		spriteId = GetSpriteIdByName(spriteName);
 		if (spriteId < 0)
 		{
-			Sprites.Add(new tk2dSpriteDefinition(spriteName));
+			Sprites.Add(new tk2dSpriteDefinition { name = spriteName });
 			spriteId = Sprites.Count - 1;
 		}
 	}

@@ -22,18 +22,11 @@ public class tk2dCamera : MonoBehaviour
 	public float ZoomFactor { get; set; } = 1f;
 
 	/// <summary>
-	/// Size of the screen rendered to, in pixels; the native resolution when the screen has no size.
+	/// Size of the screen rendered to, in pixels.
 	/// </summary>
 	public Vector2 TargetResolution
 	{
-		get
-		{
-			if (Screen.width > 0 && Screen.height > 0)
-			{
-				return new Vector2(Screen.width, Screen.height);
-			}
-			return new Vector2(nativeResolutionWidth, nativeResolutionHeight);
-		}
+		get { return new Vector2(Screen.width, Screen.height); }
 	}
 
 	/// <summary>

@@ -9,20 +9,10 @@ public class tk2dSpriteDefinition
 	/// <summary>
 	/// Name of the sprite in its collection.
 	/// </summary>
-	public string name;
+	public string name = string.Empty;
 
 	/// <summary>
 	/// [0] is the bounds centre, [1] the bounds size, untrimmed (defaults: zero centre, size one).
 	/// </summary>
 	public Vector3[] untrimmedBoundsData = new Vector3[] { Vector3.zero, Vector3.one };
-
-	public tk2dSpriteDefinition()
-	{
-		name = string.Empty;
-	}
-
-	public tk2dSpriteDefinition(string name)
-	{
-		this.name = name;
-	}
 }

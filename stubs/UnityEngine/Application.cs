@@ -17,7 +17,7 @@ namespace UnityEngine
 		public static void LoadLevel(string name)
 		{
 			loadedLevelName = name;
-			loadedLevel = Engine.Levels == null ? -1 : Engine.Levels.IndexOf(name);
+			loadedLevel = Engine.Levels.IndexOf(name);
 			Engine.UnloadScene();
 		}
 

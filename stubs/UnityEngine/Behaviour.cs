@@ -24,6 +24,6 @@ namespace UnityEngine
 		}
 
 		/// <summary>Alive, enabled and on an object active in the hierarchy.</summary>
-		internal bool IsLive => !destroyed && _enabled && !ReferenceEquals(gameObject, null) && gameObject.activeInHierarchy;
+		internal bool IsLive => !destroyed && _enabled && gameObject.activeInHierarchy;
 	}
 }

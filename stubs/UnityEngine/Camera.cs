@@ -23,25 +23,24 @@ namespace UnityEngine
 
 		/// <summary>Half the view height in world units.</summary>
 		public float orthographicSize { get; set; } = 5f;
-		public bool orthographic { get; set; } = true;
 		public int pixelWidth => Screen.width;
 		public int pixelHeight => Screen.height;
-		public float aspect => (float)pixelWidth / pixelHeight;
+
+		/// <summary>World units per screen pixel.</summary>
+		private float Unit => orthographicSize / (pixelHeight / 2f);
 
 		/// <summary>world = camera position + (screen - size/2) / (height/2) * orthographicSize; z is the given z.</summary>
 		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{
 			Vector3 c = transform.position;
-			float unit = orthographicSize / (pixelHeight / 2f);
-			return new Vector3(c.x + (p.x - pixelWidth / 2f) * unit, c.y + (p.y - pixelHeight / 2f) * unit, p.z);
+			return new Vector3(c.x + (p.x - pixelWidth / 2f) * Unit, c.y + (p.y - pixelHeight / 2f) * Unit, p.z);
 		}
 
 		/// <summary>The inverse of ScreenToWorldPoint; z is the given z.</summary>
 		public Vector3 WorldToScreenPoint(Vector3 p)
 		{
 			Vector3 c = transform.position;
-			float unit = orthographicSize / (pixelHeight / 2f);
-			return new Vector3((p.x - c.x) / unit + pixelWidth / 2f, (p.y - c.y) / unit + pixelHeight / 2f, p.z);
+			return new Vector3((p.x - c.x) / Unit + pixelWidth / 2f, (p.y - c.y) / Unit + pixelHeight / 2f, p.z);
 		}
 
 		/// <summary>Viewport (0..1 across the screen) to world; z is the given z.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Color: RGBA floats with the named colours and basic arithmetic.
+// Stand-in for the Unity engine's Color: RGBA floats and the named colours.
 using System;
 using System.Globalization;
 
@@ -19,25 +19,13 @@ namespace UnityEngine
 			this.a = a;
 		}
 
-		public Color(float r, float g, float b) : this(r, g, b, 1f)
-		{
-		}
-
 		public static Color white => new Color(1f, 1f, 1f, 1f);
-		public static Color black => new Color(0f, 0f, 0f, 1f);
-		public static Color clear => new Color(0f, 0f, 0f, 0f);
 		public static Color red => new Color(1f, 0f, 0f, 1f);
 		public static Color yellow => new Color(1f, 0.92156863f, 0.015686275f, 1f);
 		public static Color cyan => new Color(0f, 1f, 1f, 1f);
 		public static Color magenta => new Color(1f, 0f, 1f, 1f);
 
-		public static Color operator +(Color a, Color b) => new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a);
-		public static Color operator *(Color a, float f) => new Color(a.r * f, a.g * f, a.b * f, a.a * f);
-		public static Color operator *(float f, Color a) => a * f;
-		public static bool operator ==(Color a, Color b) => a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a;
-		public static bool operator !=(Color a, Color b) => !(a == b);
-
-		public override bool Equals(object other) => other is Color c && this == c;
+		public override bool Equals(object other) => other is Color c && r == c.r && g == c.g && b == c.b && a == c.a;
 
 		public override int GetHashCode() => HashCode.Combine(r, g, b, a);
 

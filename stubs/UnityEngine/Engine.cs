@@ -17,7 +17,6 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		private static readonly List<Object> pending = new List<Object>();
-		private static readonly List<KeyValuePair<Object, float>> delayed = new List<KeyValuePair<Object, float>>();
 		private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		internal static int frame;
 		private static bool inFrame;
@@ -60,8 +59,6 @@ namespace UnityEngine
 					}
 				}
 				RunPhase("LateUpdate");
-				pending.AddRange(delayed.Where(d => Time.time + 1e-5f >= d.Value).Select(d => d.Key));
-				delayed.RemoveAll(d => Time.time + 1e-5f >= d.Value);
 				for (int i = 0; i < pending.Count; i++)
 				{
 					DestroyNow(pending[i]);
@@ -94,7 +91,6 @@ namespace UnityEngine
 			objects.Clear();
 			behaviours.Clear();
 			pending.Clear();
-			delayed.Clear();
 			frame = 0;
 			inFrame = false;
 			Levels = new List<string>();
@@ -117,13 +113,9 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Destroy(Object obj, float delay)
+		internal static void Destroy(Object obj)
 		{
-			if (obj && delay > 0f)
-			{
-				delayed.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
-			}
-			else if (inFrame)
+			if (inFrame)
 			{
 				pending.Add(obj);
 			}
@@ -139,17 +131,9 @@ namespace UnityEngine
 			{
 				DestroyObject(go);
 			}
-			else if (obj is Transform)
-			{
-				Debug.LogError("Destroying a Transform is not allowed; destroy its GameObject.");
-			}
 			else if (obj is Component c)
 			{
 				DestroyComponent(c);
-			}
-			else if (!ReferenceEquals(obj, null))
-			{
-				obj.destroyed = true;
 			}
 		}
 
@@ -200,7 +184,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in objects.Where(go => !go.keepOnLoad && go.transform.parent == null).ToArray())
 			{
-				Destroy(go, 0f);
+				Destroy(go);
 			}
 		}
 

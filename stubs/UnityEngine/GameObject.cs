@@ -10,15 +10,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool keepOnLoad;
 		internal bool dying;
-		private bool _activeSelf = true;
-
-		public GameObject() : this("New Game Object")
-		{
-		}
-
-		public GameObject(string name) : this(name, new Type[0])
-		{
-		}
 
 		public GameObject(string name, params Type[] components)
 		{
@@ -36,26 +27,26 @@ namespace UnityEngine
 		public Transform transform { get; private set; }
 		public GameObject gameObject => this;
 		public string tag { get; set; } = "Untagged";
-		public bool activeSelf => _activeSelf;
+		public bool activeSelf { get; private set; } = true;
 
 		public bool activeInHierarchy
 		{
 			get
 			{
 				Transform parent = transform.parent;
-				return _activeSelf && (ReferenceEquals(parent, null) || parent.gameObject.activeInHierarchy);
+				return activeSelf && (ReferenceEquals(parent, null) || parent.gameObject.activeInHierarchy);
 			}
 		}
 
 		/// <summary>Objects whose activeInHierarchy changes get their messages at once.</summary>
 		public void SetActive(bool value)
 		{
-			if (_activeSelf == value)
+			if (activeSelf == value)
 			{
 				return;
 			}
 			bool was = activeInHierarchy;
-			_activeSelf = value;
+			activeSelf = value;
 			if (was != activeInHierarchy)
 			{
 				Engine.Propagate(this, !was);
@@ -66,7 +57,6 @@ namespace UnityEngine
 		public Camera camera => GetComponent<Camera>();
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 		public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
-		public GUIText guiText => GetComponent<GUIText>();
 
 		public T AddComponent<T>() where T : Component
 		{
@@ -78,7 +68,7 @@ namespace UnityEngine
 		{
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				if (req.m_Type0 != null && GetComponent(req.m_Type0) == null)
+				if (GetComponent(req.m_Type0) == null)
 				{
 					AddComponent(req.m_Type0);
 				}
@@ -100,13 +90,10 @@ namespace UnityEngine
 		public T GetComponent<T>() => GetComponents<T>().FirstOrDefault();
 		public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
 		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-		public Component[] GetComponents(Type type) => components.FindAll(type.IsInstanceOfType).ToArray();
 
 		/// <summary>This object, then its children depth first; skips inactive ones unless asked.</summary>
 		public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
-		public Component GetComponentInChildren(Type type) => GetComponentsInChildren(type).FirstOrDefault();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Descendants(includeInactive).OfType<T>().ToArray();
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => Descendants(includeInactive).Where(type.IsInstanceOfType).ToArray();
 
 		private IEnumerable<Component> Descendants(bool includeInactive)
 		{
@@ -117,26 +104,20 @@ namespace UnityEngine
 			return components.Concat(transform.children.SelectMany(t => t.gameObject.Descendants(includeInactive)));
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+		public void SendMessage(string methodName) { SendMessage(methodName, null); }
 
 		/// <summary>Calls the method (any visibility, 0 or 1 parameter) on every MonoBehaviour here.</summary>
-		public void SendMessage(string methodName, object value, SendMessageOptions options) => Receive(Engine.Send(this, methodName, value), "SendMessage " + methodName, options);
-
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
+		public void SendMessage(string methodName, object value) => Receive(Engine.Send(this, methodName, value), "SendMessage " + methodName, SendMessageOptions.RequireReceiver);
 
 		/// <summary>Like SendMessage, on this object and all its active descendants.</summary>
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) => Receive(Broadcast(this, methodName, value), "BroadcastMessage " + methodName, options);
+		public void BroadcastMessage(string methodName, SendMessageOptions options) => Receive(Broadcast(this, methodName), "BroadcastMessage " + methodName, options);
 
-		private static bool Broadcast(GameObject go, string methodName, object value)
+		private static bool Broadcast(GameObject go, string methodName)
 		{
-			bool received = Engine.Send(go, methodName, value);
+			bool received = Engine.Send(go, methodName, null);
 			foreach (Transform child in go.transform.children.ToArray())
 			{
-				received |= Broadcast(child.gameObject, methodName, value);
+				received |= Broadcast(child.gameObject, methodName);
 			}
 			return received;
 		}

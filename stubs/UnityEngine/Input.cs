@@ -25,7 +25,6 @@ namespace UnityEngine
 
 		public static int touchCount => _touches.Length;
 		public static Touch[] touches => (Touch[])_touches.Clone();
-		public static Touch GetTouch(int index) => _touches[index];
 
 		/// <summary>Host: presses or releases a key; GetKeyDown/Up stay true until the next frame ends.</summary>
 		public static void SetKey(KeyCode key, bool isHeld) => Set(held, down, up, key, isHeld);

@@ -14,7 +14,7 @@ namespace UnityEngine
 		/// <summary>Runs the iterator at once up to its first yield, then once per frame after Update.</summary>
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			if (!ReferenceEquals(gameObject, null) && !gameObject.activeInHierarchy)
+			if (!gameObject.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
 				return null;

@@ -18,10 +18,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>At the end of the current frame, or at once outside Engine.Frame.</summary>
-		public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
-
-		/// <summary>At the end of the first frame at least delay seconds later.</summary>
-		public static void Destroy(Object obj, float delay) => Engine.Destroy(obj, delay);
+		public static void Destroy(Object obj) => Engine.Destroy(obj);
 
 		/// <summary>Keeps the object's GameObject (if a root) through Application.LoadLevel.</summary>
 		public static void DontDestroyOnLoad(Object obj)
@@ -33,11 +30,11 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>The first component (or GameObject) of the type on an active object.</summary>
+		/// <summary>The first component of the type on an active object.</summary>
 		public static Object FindObjectOfType(Type type)
 		{
 			return Engine.objects.Where(go => !go.destroyed && go.activeInHierarchy)
-				.SelectMany(go => new Object[] { go }.Concat(go.components))
+				.SelectMany(go => go.components)
 				.FirstOrDefault(type.IsInstanceOfType);
 		}
 

@@ -19,7 +19,7 @@ namespace UnityEngine
 					if (t <= distance && t < best)
 					{
 						best = t;
-						hitInfo = new RaycastHit { collider = box, distance = t, point = ray.GetPoint(t) };
+						hitInfo = new RaycastHit { collider = box };
 					}
 				}
 			}

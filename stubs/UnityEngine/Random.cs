@@ -1,11 +1,9 @@
-// Stand-in for the Unity engine's Random: Range with an exclusive int maximum and an inclusive float maximum.
+// Stand-in for the Unity engine's Random: a float Range with an inclusive maximum.
 namespace UnityEngine
 {
 	public static class Random
 	{
 		private static readonly System.Random rng = new System.Random();
-
-		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
 
 		public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
 	}

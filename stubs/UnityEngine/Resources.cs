@@ -9,9 +9,9 @@ namespace UnityEngine
 	{
 		/// <summary>
 		/// The file named path, or path plus one extension, under AppContext.BaseDirectory/Resources;
-		/// null when none.
+		/// null when none. Only text assets exist here (the callers ask for TextAsset).
 		/// </summary>
-		public static Object Load(string path)
+		public static Object Load(string path, Type type)
 		{
 			string full = Path.Combine(AppContext.BaseDirectory, "Resources", path.Replace('/', Path.DirectorySeparatorChar));
 			string dir = Path.GetDirectoryName(full);
@@ -34,8 +34,5 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		/// <summary>Only text assets exist here: other types give null.</summary>
-		public static Object Load(string path, Type type) => type == null || type.IsAssignableFrom(typeof(TextAsset)) ? Load(path) : null;
 	}
 }

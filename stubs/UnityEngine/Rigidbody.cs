@@ -6,8 +6,6 @@ namespace UnityEngine
 	{
 		public RigidbodyConstraints constraints { get; set; }
 		public bool useGravity { get; set; } = true;
-		public bool isKinematic { get; set; }
-		public Vector3 velocity { get; set; }
 
 		/// <summary>
 		/// Moves this object's BoxCollider box along direction by up to distance and reports the first other
@@ -35,7 +33,7 @@ namespace UnityEngine
 				if (Physics.Slab(b.center, dir, grown, out float enter, out float exit) && enter >= 0f && enter < exit && enter <= distance && enter < best)
 				{
 					best = enter;
-					hitInfo = new RaycastHit { collider = box, distance = enter, point = b.center + dir * enter };
+					hitInfo = new RaycastHit { collider = box };
 				}
 			}
 			return best < float.PositiveInfinity;

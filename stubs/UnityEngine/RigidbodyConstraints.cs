@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's RigidbodyConstraints: axes a rigidbody may not move or turn on.
+// Stand-in for the Unity engine's RigidbodyConstraints: the axis the scripts freeze.
 using System;
 
 namespace UnityEngine
@@ -7,14 +7,6 @@ namespace UnityEngine
 	public enum RigidbodyConstraints
 	{
 		None = 0,
-		FreezePositionX = 2,
-		FreezePositionY = 4,
-		FreezePositionZ = 8,
-		FreezeRotationX = 16,
-		FreezeRotationY = 32,
-		FreezeRotationZ = 64,
-		FreezePosition = 14,
-		FreezeRotation = 112,
-		FreezeAll = 126
+		FreezePositionY = 4
 	}
 }

@@ -1,14 +1,9 @@
-// Stand-in for the Unity engine's ScreenOrientation: the device orientations.
+// Stand-in for the Unity engine's ScreenOrientation: the orientations the scripts use (Unity's values).
 namespace UnityEngine
 {
 	public enum ScreenOrientation
 	{
-		Unknown = 0,
-		Portrait = 1,
-		PortraitUpsideDown = 2,
 		LandscapeLeft = 3,
-		LandscapeRight = 4,
-		AutoRotation = 5,
-		Landscape = 3
+		AutoRotation = 5
 	}
 }

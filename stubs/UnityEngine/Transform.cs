@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		internal readonly List<Transform> children = new List<Transform>();
 		private Transform _parent;
-		private Quaternion _rotation = Quaternion.identity;
 
 		internal Transform()
 		{
@@ -39,22 +38,12 @@ namespace UnityEngine
 		private static float Div(float a, float b) => b == 0f ? 0f : a / b;
 
 		/// <summary>The same stored rotation as localRotation (parents' rotations are not composed).</summary>
-		public Quaternion rotation
-		{
-			get { return _rotation; }
-			set { _rotation = value; }
-		}
-
-		public Vector3 eulerAngles
-		{
-			get { return _rotation.eulerAngles; }
-			set { _rotation = Quaternion.Euler(value); }
-		}
+		public Quaternion rotation { get; set; } = Quaternion.identity;
 
 		public Vector3 localEulerAngles
 		{
-			get { return _rotation.eulerAngles; }
-			set { _rotation = Quaternion.Euler(value); }
+			get { return rotation.eulerAngles; }
+			set { rotation = Quaternion.Euler(value); }
 		}
 
 		/// <summary>Setting keeps the world position (localPosition is recomputed).</summary>
@@ -72,10 +61,7 @@ namespace UnityEngine
 				}
 				Vector3 world = position;
 				bool was = gameObject.activeInHierarchy;
-				if (_parent != null)
-				{
-					_parent.children.Remove(this);
-				}
+				Detach();
 				_parent = value;
 				if (value != null)
 				{
@@ -117,13 +103,9 @@ namespace UnityEngine
 		public Transform FindChild(string name) => Find(name);
 
 		/// <summary>Moves by the offset in world space.</summary>
-		public void Translate(Vector3 translation) => position += translation;
+		public void Translate(float x, float y, float z) => position += new Vector3(x, y, z);
 
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-
-		public void Rotate(Vector3 eulerAngles) => _rotation = _rotation * Quaternion.Euler(eulerAngles);
-
-		public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle));
+		public void Rotate(float xAngle, float yAngle, float zAngle) => rotation = rotation * Quaternion.Euler(xAngle, yAngle, zAngle);
 
 		/// <summary>Enumerates a snapshot of the direct children.</summary>
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
