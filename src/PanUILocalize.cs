@@ -48,6 +48,11 @@ public class PanUILocalize : MonoBehaviour, ILocalize
         PanLocManager.Instance.LocalizedObjects.Add(this);
         Localize();
 	}
+    // OnDestroy: leave PanLocManager, so a closed scene's label is not localized again
+    private void OnDestroy()
+    {
+        PanLocManager.Instance.LocalizedObjects.Remove(this);
+    }
     #endregion
     #region Public Functions
     /// <summary>

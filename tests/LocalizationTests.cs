@@ -98,6 +98,24 @@ public class LocalizationTests
 	}
 
 	[Fact]
+	public void LabelOfAClosedSceneIsNotLocalizedAgain()
+	{
+		var manager = Scene();
+		var first = TestScene.Make("Music", null, typeof(PanUILocalize));
+		first.GetComponent<PanUILocalize>().Term = "_menu_Musica";
+		Engine.Frame();
+		Application.LoadLevel("labFase01");
+		Engine.Frame();
+
+		var label = TestScene.Make("Music", null, typeof(PanUILocalize));
+		label.GetComponent<PanUILocalize>().Term = "_menu_Musica";
+		Engine.Frame();
+		manager.CurrentLanguage = "pt";
+		Assert.Equal("Música", label.GetComponent<tk2dTextMesh>().text);
+		Assert.Equal("pt", PlayerPrefs.GetString("Language"));
+	}
+
+	[Fact]
 	public void ButtonsSwitchTheLanguage()
 	{
 		var manager = Scene();
