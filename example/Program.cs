@@ -18,11 +18,12 @@ public static class Program
 		while ((line = Console.ReadLine()) != null)
 		{
 			var parts = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-			if (parts.Length < 2)
+			float x, y;
+			if (parts.Length < 2
+				|| !float.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+				|| !float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
 				continue;
-			Input.mousePosition = new Vector3(
-				float.Parse(parts[0], CultureInfo.InvariantCulture),
-				float.Parse(parts[1], CultureInfo.InvariantCulture));
+			Input.mousePosition = new Vector3(x, y);
 			Input.SetMouseButton(0, true);
 			Engine.Frame();
 			Input.SetMouseButton(0, false);

@@ -56,8 +56,12 @@ public class InputController : MonoBehaviour
 						if (!pressed)
 									return;
 
-						if ((held || up) && (position - pressPosition).magnitude > DragThreshold)
+						if (!dragging && (held || up) && (position - pressPosition).magnitude > DragThreshold)
+						{
+									// The target may have been left behind (a section pan, a clamp at an edge).
 									dragging = true;
+									Managers.Get<ControllerManager>().Camera.ResetTargetPosition();
+						}
 						if (dragging && position != lastPosition)
 						{
 									var camera = Managers.Get<ControllerManager>().Camera;

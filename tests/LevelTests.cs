@@ -194,6 +194,24 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void DragAfterASectionPanMovesTheCameraFromWhereItStands()
+	{
+		var level = Level();
+		level.SectionsController.GetSection(1).Locked = false;
+		level.CameraController.MoveTo(1);
+		Engine.Frames(420);
+		Assert.Equal(1536, level.CameraController.CameraPosition.x, 0);
+		Input.mousePosition = new Vector3(500, 400);
+		Input.SetMouseButton(0, true);
+		Engine.Frame();
+		Input.mousePosition = new Vector3(460, 400);
+		Engine.Frame();
+		Input.SetMouseButton(0, false);
+		Engine.Frames(120);
+		Assert.Equal(1576, level.CameraController.CameraPosition.x, 0);
+	}
+
+	[Fact]
 	public void CameraPansThroughAWideSectionAndComesBackAtACheckpoint()
 	{
 		var level = Level();
@@ -254,5 +272,20 @@ public class LevelTests
 		exit.encerra = true;
 		Engine.Frame();
 		Assert.True(Application.QuitRequested);
+	}
+
+	[Fact]
+	public void RestartFromTheOpenPauseMenuLeavesTimeRunning()
+	{
+		var level = Level();
+		level.GameMenu.ToggleMenu();
+		new GameObject("Reinicia").AddComponent<SaiRetornaCena>().SendMessage("reinicia");
+		level = LevelScene.Build();
+		Engine.Frame();
+		Tap(200, 130);
+		Tap(500, 110);
+		Engine.Frames(60);
+		Assert.Equal(1, Time.timeScale);
+		Assert.True(level.Mini.X > 300);
 	}
 }

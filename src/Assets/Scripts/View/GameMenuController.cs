@@ -30,6 +30,15 @@ namespace Assets.Scripts.View
 			Time.timeScale = IsShown ? 0 : 1;
 		}
 
+		/// <summary>
+		/// Game time runs again when the level that the menu paused is left.
+		/// </summary>
+		void OnDestroy()
+		{
+			if (IsShown)
+				Time.timeScale = 1;
+		}
+
 		public void RegisterCandy(CandyController candy)
 		{
 			if (!candies.Contains(candy))
