@@ -24,7 +24,7 @@ public class CaptureMiniIniMoEffect : MovieEffectBehaviour
 
     #region Private
     /// <summary>
-    /// Stores the apple's start position for Reset, which sets it back to zero afterwards.
+    /// The start positions that Reset puts back, taken once in Awake, before anything moves.
     /// </summary>
     private Vector2 appleTranslation;
     private float trackStartPos;
@@ -54,6 +54,11 @@ public class CaptureMiniIniMoEffect : MovieEffectBehaviour
         // Drop Scene
         this.dropObjects = this.transform.FindChild("MoveBaixo");
         this.trap = objsMexem.FindChild("PersonagensPresos").FindChild("Armadilha");
+
+        this.appleTranslation.x = this.apple.localPosition.x;
+        this.appleTranslation.y = this.apple.localPosition.y;
+        this.trackStartPos = this.trap.localPosition.y;
+        this.dropStartPos = this.dropObjects.localPosition.y;
     }
 
 
@@ -69,9 +74,6 @@ public class CaptureMiniIniMoEffect : MovieEffectBehaviour
         var currentPos = finalPos;
         var speed = this.TrapMinDropSpeed;
         var newSpeed = speed;
-
-        // The trap's start height, which Reset puts back.
-        this.trackStartPos = this.trap.localPosition.y;
 
         // Ends when dropObjects reaches its height, so it depends on DropObjects running at the
         // same time to finish.
@@ -116,8 +118,6 @@ public class CaptureMiniIniMoEffect : MovieEffectBehaviour
         var currentPos = finalPos;
         var speed = this.TrapMinDropSpeed;
         var newSpeed = speed;
-
-        this.dropStartPos = this.dropObjects.localPosition.y;
 
         float position;
         while ((position = this.dropObjects.localPosition.y) > finalPos)
@@ -218,8 +218,6 @@ public class CaptureMiniIniMoEffect : MovieEffectBehaviour
 
         float t = 0f;
 
-        this.appleTranslation.x = this.apple.localPosition.x;
-        this.appleTranslation.y = this.apple.localPosition.y;
         float s0 = 0f;
 
         while (currentPos > finalPos)
@@ -324,8 +322,6 @@ public class CaptureMiniIniMoEffect : MovieEffectBehaviour
 
         var apple = new Vector3(this.appleTranslation.x, this.appleTranslation.y, this.apple.transform.localPosition.z);
         this.apple.transform.localPosition = apple;
-        this.appleTranslation.x = 0;
-        this.appleTranslation.y = 0;
 
         // The food's start scale comes from FoodZoom, not from a saved value.
         this.food.localScale = new Vector3(this.FoodZoom, this.FoodZoom, 1f);
@@ -340,8 +336,5 @@ public class CaptureMiniIniMoEffect : MovieEffectBehaviour
         apple = this.dropObjects.localPosition;
         apple.y = this.dropStartPos;
         this.dropObjects.localPosition = apple;
-
-        this.dropStartPos = 0;
-        this.trackStartPos = 0;
     }
 }

@@ -163,10 +163,10 @@ public class MovieController : MiniIniMoBehaviour
         // Stop all effects loaded (sometimes the will stay loaded)
         foreach (var ef in this.effectsLoaded)
         {
-            // Effects that were played more than once sit in the list several times and are reset
-            // once for each entry.
             ef.Reset();
         }
+        // Emptied, so a later stop resets only the effects of its own play.
+        this.effectsLoaded.Clear();
 
         // Notify caller
         if (callback != null)
@@ -229,8 +229,7 @@ public class MovieController : MiniIniMoBehaviour
         float newSpeed = 0;
         // Elapsed time of the scene
         float sceneElapsedTime = 0;
-        // Guards the timed trigger so it fires at most once, though the effect is played again
-        // when the scene reaches its end.
+        // The effect plays once a scene: on its timer, or else when the scene reaches its end.
         bool effectPlayed = false;
 
         // Do until reach the povt where I need to speed up again
@@ -295,7 +294,7 @@ public class MovieController : MiniIniMoBehaviour
         }
 
         // Play effect
-        if (scene.Effect != null)
+        if (!effectPlayed && scene.Effect != null)
         {
             scene.Effect.Play();
             this.effectsLoaded.Add(scene.Effect);

@@ -271,7 +271,7 @@ public class MenusTests
 		Engine.Frames(4, Slow); // scene two from 2 a frame, speeding up to 3
 		Assert.Equal(-25f, scenes.localPosition.x);
 		Engine.Frames(15, Slow);
-		Assert.Equal(new[] { 3.5f, 4f }, first.Plays); // past its delay, then at its end
+		Assert.Equal(new[] { 3.5f }, first.Plays); // past its delay, and not again at its end
 		Assert.Equal(new[] { 7.25f }, second.Plays);
 		Assert.Equal(-50.5f, scenes.localPosition.x); // slowed to 1.5 over its last part
 		Assert.Equal(0f, done);
@@ -282,11 +282,49 @@ public class MenusTests
 		movie.StopMovie(() => stopped = true);
 		Engine.Frames(30, Slow);
 		Assert.True(stopped && scenes.localPosition.x == 0);
-		Assert.Equal(new[] { 2, 1 }, new[] { first.Resets, second.Resets });
+		Assert.Equal(new[] { 1, 1 }, new[] { first.Resets, second.Resets });
 
 		movie.PlayMovie(1f, null); // played again after a stop, it plays its scenes again
 		Engine.Frames(13, Slow);
 		Assert.Equal(-10f, scenes.localPosition.x);
+		movie.StopMovie(null); // resets only what this play played
+		Engine.Frames(60, Slow);
+		Assert.Equal(new[] { 2, 1 }, new[] { first.Resets, second.Resets });
+	}
+
+	[Fact]
+	public void MovieStopPutsEachPlayedEffectBackAlsoAfterAReplay()
+	{
+		Reset();
+		var drop = new GameObject("CenaMaca");
+		var apple = Make("Maca", Make("ObjetosMexem", drop.transform).transform).transform;
+		apple.localPosition = new Vector3(0, 80, 0);
+		var capture = new GameObject("CenaCaptura").transform;
+		var moving = Make("ObjetosMexem", capture).transform;
+		var caught = Make("Maca", moving).transform;
+		caught.localPosition = new Vector3(0, 100, 0);
+		Make("PosicaoMaca", moving);
+		Make("ExplodeFolhas", moving, typeof(ParticleSystem));
+		var trap = Make("Armadilha", Make("PersonagensPresos", moving).transform).transform;
+		trap.localPosition = new Vector3(0, 50, 0);
+		Make("PilhaComida", Make("ObjetosSomem", capture).transform);
+		var down = Make("MoveBaixo", capture).transform;
+		down.localPosition = new Vector3(0, 20, 0);
+		Movie(out var movie,
+			new MovieController.SceneInfo { Width = 30, MinSpeed = 0.5f, MaxSpeed = 0.5f, Effect = drop.AddComponent<AppleDropEffect>(), SceneEffectDelay = 0.3 },
+			new MovieController.SceneInfo { Width = 2, MinSpeed = 1, MaxSpeed = 1, Effect = capture.gameObject.AddComponent<CaptureMiniIniMoEffect>(), SceneEffectDelay = -1 });
+		for (var play = 0; play < 2; play++)
+		{
+			bool stopped = false;
+			movie.PlayMovie(0, null);
+			Engine.Frames(280); // 3 s, the scenes, then 0.6 s of the capture
+			movie.StopMovie(() => stopped = true);
+			Engine.Frames(200);
+			Assert.True(stopped);
+			Assert.Equal(new Vector3(0, 80, 0), apple.localPosition);
+			Assert.Equal(new Vector3(0, 100, 0), caught.localPosition);
+			Assert.Equal(new[] { 50f, 20f }, new[] { trap.localPosition.y, down.localPosition.y });
+		}
 	}
 
 	[Fact]
