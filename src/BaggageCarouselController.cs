@@ -253,6 +253,12 @@ public class BaggageCarouselController : TrackableBehaviour, ICommand, IForceApp
 	private void SwitchActive(Action<object> onComplete) {
 		SetActive(!IsActive, false, onComplete);
 		AudioObject ao = movingAO.Get();
+		if (IsActive) {
+			Play(movingAO, MovingSound);
+		} else {
+			Stop(movingAO);
+			Play(stoppingAO, StoppingSound);
+		}
 	}
 	
 	private void Default(Action<object> onComplete) { }

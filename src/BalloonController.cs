@@ -149,7 +149,7 @@ public class BalloonController : MonoBehaviour, ILocalize {
 		if (UseGlobalClick) {
 			BoxCollider col = collider as BoxCollider;
 			tk2dCamera tk2d = hudCamera.GetComponent<tk2dCamera>();
-			Vector3 dim = new Vector3(tk2d.nativeResolutionHeight, tk2d.nativeResolutionWidth, 1);
+			Vector3 dim = new Vector3(tk2d.nativeResolutionWidth, tk2d.nativeResolutionHeight, 1);
 			// With global click the collider covers three native screens, so a tap anywhere
 			// advances.
 			col.size = new Vector3((float) tk2d.nativeResolutionWidth, (float) tk2d.nativeResolutionHeight, 1f) * 3f;

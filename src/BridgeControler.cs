@@ -9,7 +9,7 @@ public class BridgeControler : TrackableBehaviour, Assets.Scripts.Core.ICommand
 {
     public enum BridgeStates { Closed, Opened };
 
-    protected static readonly Greensock.Easing.Ease easeOut = Greensock.Easing.Quad.easeInOut;
+    protected static readonly Greensock.Easing.Ease easeOut = Greensock.Easing.Quad.easeOut;
     protected static readonly Greensock.Easing.Ease easeInOut = Greensock.Easing.Quad.easeInOut;
 
     [Range(0, 5)]

@@ -116,7 +116,7 @@ public class CargoController : TrackableBehaviour, IInteract
     {
         if (leftGround)
         {
-            shadowTimer += Time.time;
+            shadowTimer += Time.deltaTime;
         }
         if (force != 0)
         {

@@ -33,8 +33,7 @@ public class TriggerActivator : MonoBehaviour {
 		bool found = ((currentWeight & character.Weight) != 0);
 		if (found) { return; }
 		currentWeight |= character.Weight;
-		// The subscription is never removed here, so a character that enters again adds another
-		// handler.
+		// Removed again on exit, so a character that enters again holds one handler.
 		character.ActiveChanged += OnCharacterActiveChanged;
 		if (TriggerEnter != null) {
 			TriggerEnter(this, character);
@@ -72,6 +71,7 @@ public class TriggerActivator : MonoBehaviour {
 		Character character = other.GetComponent<Character>();
 		if (character == null) { return; }
 		currentWeight &= ~character.Weight;
+		character.ActiveChanged -= OnCharacterActiveChanged;
 		if (TriggerExit != null) {
 			TriggerExit(this, character);
 		}
