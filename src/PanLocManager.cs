@@ -74,9 +74,9 @@ public class PanLocManager : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        // The first instance to wake keeps the role; any later one destroys its own GameObject,
-        // leaving the existing dictionary and registrations intact.
-        if (_instance == null)
+        // The first instance to wake, or the one a lookup already found, keeps the role; any later
+        // one destroys its own GameObject, leaving the existing dictionary and registrations intact.
+        if (_instance == null || _instance == this)
         {
             //  If there is no PanLocManager in scene, make this instance the singleton of it.
             _instance = this;

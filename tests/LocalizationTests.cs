@@ -17,6 +17,11 @@ public class LocalizationTests
 		public void Localize() { Calls++; }
 	}
 
+	class EarlyReader : MonoBehaviour
+	{
+		void Awake() { PanLocManager.Instance.Get("_menu_SFX"); }
+	}
+
 	/// <summary>
 	/// A fresh scene with its manager. Loc keeps the manager it met first in the process (a static
 	/// set once), which an earlier test's reset has dropped, so it is pointed at this scene's one.
@@ -52,6 +57,18 @@ public class LocalizationTests
 		Assert.False(second);
 		Assert.Same(manager, PanLocManager.Instance);
 		Assert.Equal("Efeitos sonoros", PanLocManager.Instance.Get("_menu_SFX"));
+
+		// A script that wakes first finds the scene's manager before that manager's own Awake.
+		TestScene.Reset();
+		var cena = new GameObject("Cena");
+		cena.SetActive(false);
+		TestScene.Make("Leitor", cena.transform, typeof(EarlyReader));
+		var own = TestScene.Make("_Localization", cena.transform, typeof(PanLocManager)).GetComponent<PanLocManager>();
+		cena.SetActive(true);
+		Engine.Frame();
+		Assert.True(own);
+		Assert.Same(own, PanLocManager.Instance);
+		Assert.Equal("Sound effects", own.Get("_menu_SFX"));
 	}
 
 	[Fact]
