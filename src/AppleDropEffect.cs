@@ -20,6 +20,8 @@ public class AppleDropEffect : MovieEffectBehaviour
     protected void Awake()
     {
         this.apple = this.transform.FindChild("ObjetosMexem").FindChild("Maca");
+        // The start height that Reset puts back, taken once before anything moves.
+        this.translation = this.apple.localPosition.y;
     }
 
     protected IEnumerator DropApple()
@@ -29,8 +31,6 @@ public class AppleDropEffect : MovieEffectBehaviour
 
         float t = 0f;
 
-        // Records the start height that Reset puts back; it stays 0 until the first drop starts.
-        this.translation = this.apple.localPosition.y;
         float s0 = 0f;
 
         // The last step can overshoot DropDistance, because the loop stops only after passing
@@ -63,6 +63,8 @@ public class AppleDropEffect : MovieEffectBehaviour
     /// </summary>
     public override void Reset()
     {
+        // A drop still running stops here, so the apple stays where it is put back.
+        this.StopAllCoroutines();
         // Only y is restored; x and z stay where they are.
         var apple = this.apple.transform.localPosition;
         apple.y = this.translation;

@@ -178,9 +178,7 @@ public class CaptureMiniIniMoEffect : MovieEffectBehaviour
             var ds = s1 - s0;
             s0 = s1;
 
-            // Subtracting a z of 1 also lowers the z scale by 1 each frame; Reset sets it back to
-            // 1.
-            this.food.localScale -= new Vector3(ds, ds, 1);
+            this.food.localScale -= new Vector3(ds, ds, 0);
             currentZoom = this.food.localScale.x;
 
             yield return null;

@@ -106,6 +106,10 @@ public class MovieController : MiniIniMoBehaviour
         var currentPosition = this.movieContainer.localPosition.x;
         var finalPosition = this.originalPosition;
 
+        // PlayScenes checks this flag (cleared by PlayMovie) after every frame it forwards, stops
+        // scrolling and runs its own callback, so a stop can notify two callbacks.
+        this.isStopping = true;
+
         // Move back to initial position
         float speed = 0;
         float t = 0;
@@ -151,10 +155,6 @@ public class MovieController : MiniIniMoBehaviour
             yield return null;
         }
         this.movieContainer.localPosition = new Vector3(this.originalPosition, 0, 0);
-
-        // PlayScenes checks this flag (cleared by PlayMovie) after every frame it forwards, ends
-        // early and runs its own callback, so a stop can notify two callbacks.
-        this.isStopping = true;
 
         // Wait a delay time
         if (this.postMovieDelay > 0)

@@ -285,10 +285,12 @@ public class MenusTests
 		Assert.Equal(new[] { 1, 1 }, new[] { first.Resets, second.Resets });
 
 		movie.PlayMovie(1f, null); // played again after a stop, it plays its scenes again
-		Engine.Frames(13, Slow);
-		Assert.Equal(-10f, scenes.localPosition.x);
+		Engine.Frames(14, Slow);
+		Assert.Equal(-15f, scenes.localPosition.x);
 		movie.StopMovie(null); // resets only what this play played
-		Engine.Frames(60, Slow);
+		Engine.Frame(Slow);
+		Assert.InRange(scenes.localPosition.x, -15f, 0f); // the scenes stop scrolling at once
+		Engine.Frames(59, Slow);
 		Assert.Equal(new[] { 2, 1 }, new[] { first.Resets, second.Resets });
 	}
 
@@ -341,6 +343,11 @@ public class MenusTests
 		Engine.Frames(6, Slow); // falls 4, 16, 36, 64, 100
 		Assert.Equal(new Vector3(7, -50, 3), apple.localPosition);
 		drop.Reset();
+		Assert.Equal(new Vector3(7, 50, 3), apple.localPosition);
+		drop.Play();
+		Engine.Frames(2, Slow);
+		drop.Reset(); // mid-fall: the drop stops where the apple is put back
+		Engine.Frames(4, Slow);
 		Assert.Equal(new Vector3(7, 50, 3), apple.localPosition);
 
 		var capture = new GameObject("CenaCaptura").transform;
