@@ -147,6 +147,10 @@ public class CharactersTests
 		Assert.InRange(top, y + 69, y + 70);
 		Until(ini, typeof(CharacterStandingStill));
 		Assert.Equal(800, ini.X, 0);
+		ini.Direction = -1; // facing away from the jump, she still walks on past the landing
+		ini.HandleJump(new Vector3(820, y), new Vector3(920, y));
+		Until(ini, typeof(CharacterStandingStill));
+		Assert.Equal(950, ini.X, 3);
 
 		var mini = scene.Mini;
 		y = mini.Y;

@@ -64,9 +64,9 @@ namespace Assets.Scripts.Model.Characters.CharacterStates {
 			// gives baseY 120.
 			baseY = (landPoint.y + jumpPoint.y) / 2;
 			jumpDistance = Mathf.Abs (jumpPoint.x - landPoint.x);
-			// Uses the direction at construction time; for example, facing right with land x 500
-			// gives an end x of 530.
-			endPoint = this.landPoint + new Vector3 (WalkDistance * character.Direction, 0, 0);
+			// Walks on in the jump's direction; for example, jumping right to land x 500 gives an end
+			// x of 530.
+			endPoint = this.landPoint + new Vector3 (WalkDistance * Mathf.Sign (landPoint.x - jumpPoint.x), 0, 0);
 
 			step = Step.WalkingToJumpPoint;
 		}
