@@ -473,7 +473,7 @@ public class CameraMenuController : MiniIniMoBehaviour {
 		// Kills any running sprite tween so the two menu transitions never fight over the sprites.
 		KillTweensOf("Sprites");
 
-		To(mainMenuSprites, duration, new er<Vector3>(new Vector3(0, 350f , 0)), "Sprites");
+		To(mainMenuSprites, duration, new { localPosition = new Vector3(0, 350f , 0) }, "Sprites");
 		GoToBoundaries(WorldSelectionBoundaries, duration, shouldCenter);
 	}
 	
@@ -488,7 +488,7 @@ public class CameraMenuController : MiniIniMoBehaviour {
 		
 		KillTweensOf("Sprites");
 
-		To(mainMenuSprites, duration, new er<Vector3>(new Vector3(0, 0 , 0)), "Sprites");
+		To(mainMenuSprites, duration, new { localPosition = new Vector3(0, 0 , 0) }, "Sprites");
 		GoToBoundaries(MainMenuBoundaries, duration, true);
 	}
 	
@@ -518,10 +518,10 @@ public class CameraMenuController : MiniIniMoBehaviour {
 		
 		// Following resumes only when the move ends, with the target reset to the camera so it
 		// does not jump back.
-		To(transform, duration, new gh<Vector3, Ease, Action<object>>(dest, Quad.easeInOut, (p) => {
+		To(transform, duration, new { position = dest, ease = Quad.easeInOut, onComplete = new Action<object>((p) => {
 			target.position = transform.position;
 			isFollowingTarget = true;
-		}), "Boundaries");
+		}) }, "Boundaries");
 	}
 	
 	private void Zoom(float zoom, Ease ease = null) {
@@ -532,10 +532,10 @@ public class CameraMenuController : MiniIniMoBehaviour {
 		// The requested zoom is relative; the aspect correction is applied on top.
 		var m = zoom * zoomCorrection;
 		
-		To(cameras, 1, new gi<float, Ease, Action<object>>(m, ease, (p) => {
+		To(cameras, 1, new { ZoomFactor = m, ease = ease, onComplete = new Action<object>((p) => {
 			isZooming = false;
 			currentZoom = zoom;
-		}));
+		}) });
 	}
 	
 	public void SetState(CameraStates state) {

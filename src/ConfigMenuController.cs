@@ -150,12 +150,12 @@ public class ConfigMenuController : MiniIniMoBehaviour {
 
 		KillAllTweens();
 
-		To(transform, time, new dm<Vector3, Action<object>>(new Vector3(-100, -210, 20), (p) => {
+		To(transform, time, new { localPosition = new Vector3(-100, -210, 20), onComplete = new Action<object>((p) => {
 			isClosing = false;
 			IsOpen = false;
 			// The background stops catching clicks only after the panel has left the screen.
 			bg.collider.enabled = false;
-		}));
+		}) });
 
 		isClosing = true;
 		isOpening = false;
@@ -168,9 +168,9 @@ public class ConfigMenuController : MiniIniMoBehaviour {
 
 		KillAllTweens();
 
-		To(transform, 1, new dm<Vector3, Action<object>>(new Vector3(50, -210, 20), (p) => {
+		To(transform, 1, new { localPosition = new Vector3(50, -210, 20), onComplete = new Action<object>((p) => {
 			isOpening = false;
-		}));
+		}) });
 
 		// Enabled right away so taps outside the panel close it while it slides in.
 		bg.collider.enabled = true;

@@ -190,10 +190,10 @@ public class TweensTests
 		var cam = new GameObject("Cam").AddComponent<tk2dCamera>();
 		int completes = 0;
 		Action<object> count = p => completes++;
-		host.To(sprites, 1, new er<Vector3>(new Vector3(0, 350, 0)), "Sprites");
-		host.To(camera, 1, new gh<Vector3, Ease, Action<object>>(new Vector3(4, 6, 8), Quad.easeInOut, count), "Boundaries");
-		host.To(new List<tk2dCamera> { cam }, 1, new gi<float, Ease, Action<object>>(2f, Linear.ease, count));
-		host.To(panel, 1, new dm<Vector3, Action<object>>(new Vector3(40, -200, 20), count));
+		host.To(sprites, 1, new { localPosition = new Vector3(0, 350, 0) }, "Sprites");
+		host.To(camera, 1, new { position = new Vector3(4, 6, 8), ease = Quad.easeInOut, onComplete = count }, "Boundaries");
+		host.To(new List<tk2dCamera> { cam }, 1, new { ZoomFactor = 2f, ease = Linear.ease, onComplete = count });
+		host.To(panel, 1, new { localPosition = new Vector3(40, -200, 20), onComplete = count });
 
 		Engine.Frames(4, Dt);
 		Assert.Equal(262.5f, sprites.localPosition.y, 3); // the default ease, quadratic out
