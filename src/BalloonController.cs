@@ -152,7 +152,7 @@ public class BalloonController : MonoBehaviour, ILocalize {
 			Vector3 dim = new Vector3(tk2d.nativeResolutionWidth, tk2d.nativeResolutionHeight, 1);
 			// With global click the collider covers three native screens, so a tap anywhere
 			// advances.
-			col.size = new Vector3((float) tk2d.nativeResolutionWidth, (float) tk2d.nativeResolutionHeight, 1f) * 3f;
+			col.size = new Vector3(tk2d.nativeResolutionWidth, tk2d.nativeResolutionHeight, 1f) * 3f;
 			Vector3 hudCameraPosition = new Vector3(hudCamera.transform.position.x, hudCamera.transform.position.y);
 			Vector3 center = Vector3.Scale(hudCameraPosition - transform.position + dim*0.5f, transform.localScale);
 			col.center = center;

@@ -146,7 +146,7 @@ public class BezierPathManager : MonoBehaviour
         // carries over.
         for (int i = 0; i <= 10; i++)
         {
-            float t = i / (float)10;
+            float t = i / 10f;
             float oneMinusT = 1f - t;
 
             // B(t) = (1-t)³p0 + 3t(1-t)²p1 + 3t²(1-t)p2 + t³p3, evaluated per axis.
@@ -214,7 +214,7 @@ public class BezierPathManager : MonoBehaviour
         float interpolatedIndex = 0.0f;
         for(int index = 0 ; index < interpolatedLength + 1; index++)
         {
-            interpolatedIndex = Mathf.InverseLerp(min, (float)interpolatedLength, (float)index);
+            interpolatedIndex = Mathf.InverseLerp(min, interpolatedLength, index);
             newPath = new List<Vector3>(pathToCurve);
 
             // Every sample runs de Casteljau over the whole path, so cost grows with samples times
@@ -260,7 +260,7 @@ public class BezierPathManager : MonoBehaviour
         drawn = new Vector3[max + 1];
         for (int i = 0; i <= max; i++)
         {
-            float t = (float)i / (float)max;
+            float t = (float)i / max;
             p = GetPoint(t);
             drawn[i] = p;
         }

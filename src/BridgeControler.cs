@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Greensock.Core;
 using UnityEngine;
 
 /// <summary>
@@ -188,7 +189,7 @@ public class BridgeControler : TrackableBehaviour, Assets.Scripts.Core.ICommand
         var dict = data as IDictionary<string, object>;
         if (dict != null)
         {
-            cpIgnore = System.Convert.ToBoolean(Greensock.Core.Extensions.GetIfContains(dict, "@ignoreCheckpoint", (object)false));
+            cpIgnore = System.Convert.ToBoolean(dict.GetIfContains("@ignoreCheckpoint", false));
             Debug.Log("ignore " + cpIgnore);
         }
         GoToNext();

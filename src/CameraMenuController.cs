@@ -165,7 +165,7 @@ public class CameraMenuController : MiniIniMoBehaviour {
 			}
 		}
 
-		float aspectRatio = (float)camera.pixelWidth / (float)camera.pixelHeight;
+		float aspectRatio = (float)camera.pixelWidth / camera.pixelHeight;
 
 		if(aspectRatio < 1.5) {
 			zoomCorrection = 1.25f;
