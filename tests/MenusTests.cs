@@ -6,7 +6,7 @@ using Xunit;
 using static MenuScene;
 
 /// <summary>
-/// The menu jobs of issue 8, run through Engine.Frame on the objects their behaviours look up.
+/// The menu jobs, run through Engine.Frame on the objects their behaviours look up.
 /// Frames of 0.125 s (0.25 s where steps are counted) keep the clock exact; drags use 1/32 s, so
 /// the camera closes a quarter of the gap to its target per frame.
 /// </summary>
